@@ -142,6 +142,7 @@ namespace UnityEngine
 			Engine.objects.Add (this);
 		}
 
+		public bool activeSelf => active;
 		public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		public void SetActive (bool value)
