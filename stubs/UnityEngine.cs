@@ -24,6 +24,7 @@ namespace UnityEngine
 		/// </summary>
 		public static void load (int index)
 		{
+			loading = null;
 			objects.ForEach (obj => obj.destroyed = true);
 			objects.Clear ();
 			invokes.Clear ();
@@ -47,9 +48,7 @@ namespace UnityEngine
 		public static void frame ()
 		{
 			if (loading != null && loading.allowSceneActivation) {
-				int index = loading.scene;
-				loading = null;
-				load (index);
+				load (loading.scene);
 			}
 			Time.time += step * Time.timeScale;
 			down = pressed;
