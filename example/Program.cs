@@ -42,8 +42,8 @@ public static class Program
 			CnInputManager.SetAxis ("TouchHor", x);
 			CnInputManager.SetAxis ("TouchVer", y);
 			break;
-		case "click" when words.Length == 2 && words [1].Split ('.').Length == 2:
-			click (words [1].Split ('.') [0], words [1].Split ('.') [1]);
+		case "click" when words.Length == 2 && words [1].Split ('.') is [string name, string method]:
+			click (name, method);
 			break;
 		case "wait" when words.Length == 2 && float.TryParse (words [1], out float seconds):
 			for (int i = 0; i < Math.Round (seconds / Engine.step); i++) {

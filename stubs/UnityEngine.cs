@@ -427,9 +427,8 @@ namespace UnityEngine
 		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance)
 		{
 			hit = new RaycastHit ();
-			foreach (GameObject obj in Engine.objects.Where (obj => obj.activeInHierarchy && obj.GetComponent<BoxCollider> () != null)) {
-				BoxCollider box = obj.GetComponent<BoxCollider> ();
-				Vector3 offset = origin - obj.transform.position;
+			foreach (BoxCollider box in Engine.objects.Where (obj => obj.activeInHierarchy).Select (obj => obj.GetComponent<BoxCollider> ()).Where (box => box != null)) {
+				Vector3 offset = origin - box.transform.position;
 				float near = 0, far = maxDistance;
 				for (int axis = 0; axis < 3; axis++) {
 					float t1 = (-box.size [axis] / 2 - offset [axis]) / direction [axis];
