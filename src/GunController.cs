@@ -51,8 +51,8 @@ public class GunController : MonoBehaviour
 		int damagevalue = PlayerPrefs.GetInt (guninfo.currentdamagepref);
 		damage = guninfo.damagevalue [damagevalue];
 
-		damagevalue = PlayerPrefs.GetInt (guninfo.currentscopepref);
-		zoominvalue = guninfo.scopevalue [damagevalue];
+		int scopevalue = PlayerPrefs.GetInt (guninfo.currentscopepref);
+		zoominvalue = guninfo.scopevalue [scopevalue];
 
 		if (PlayerPrefs.GetInt ("Sound") == 0) {
 			audiosource.volume = 0;

@@ -60,14 +60,14 @@ public class HeliUpdateHandler : MonoBehaviour
 			speedpricetext.text = helicopterinfo.speedprice [speedvalue + 1].ToString ();
 		}
 
-		speedvalue = PlayerPrefs.GetInt (helicopterinfo.currentfuelpref);
-		for (int i = 0; i <= speedvalue; i++) {
+		int fuelvalue = PlayerPrefs.GetInt (helicopterinfo.currentfuelpref);
+		for (int i = 0; i <= fuelvalue; i++) {
 			fuelbars [i].SetActive (true);
 		}
-		if (speedvalue == helicopterinfo.fuelvalue.Length - 1) {
+		if (fuelvalue == helicopterinfo.fuelvalue.Length - 1) {
 			fuelupgradebtn.SetActive (false);
 		} else {
-			fuelpricetext.text = helicopterinfo.fuelprice [speedvalue + 1].ToString ();
+			fuelpricetext.text = helicopterinfo.fuelprice [fuelvalue + 1].ToString ();
 		}
 	}
 
@@ -92,14 +92,14 @@ public class HeliUpdateHandler : MonoBehaviour
 
 	public void upgradefuelpressed ()
 	{
-		int speedvalue = PlayerPrefs.GetInt (helicopterinfo.currentfuelpref);
-		if (PlayerPrefs.GetInt ("Coins") >= helicopterinfo.fuelprice [speedvalue + 1]) {
-			speedvalue++;
-			PlayerPrefs.SetInt (helicopterinfo.currentfuelpref, speedvalue);
+		int fuelvalue = PlayerPrefs.GetInt (helicopterinfo.currentfuelpref);
+		if (PlayerPrefs.GetInt ("Coins") >= helicopterinfo.fuelprice [fuelvalue + 1]) {
+			fuelvalue++;
+			PlayerPrefs.SetInt (helicopterinfo.currentfuelpref, fuelvalue);
 			checkhelicopter ();
 			// fuelvalue was already incremented, so this deducts the same price that was checked
 			// above.
-			PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") - helicopterinfo.fuelprice [speedvalue]);
+			PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") - helicopterinfo.fuelprice [fuelvalue]);
 			cointext.text = PlayerPrefs.GetInt ("Coins").ToString ();
 		} else {
 			screentracer.nextscreen (lowcoinpopup);
